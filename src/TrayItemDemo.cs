@@ -5,9 +5,6 @@ using Microsoft.VisualBasic;
 // Autocad namepspaces
 using Autodesk.AutoCAD.Runtime;
 using Autodesk.AutoCAD.ApplicationServices;
-using Autodesk.AutoCAD.DatabaseServices;
-using Autodesk.AutoCAD.Geometry;
-using Autodesk.AutoCAD.EditorInput;
 using Autodesk.AutoCAD.Windows;
 
 namespace TrayItemTest
