@@ -25,12 +25,11 @@ namespace TrayItemTest
             {
                 // Passing a delegate made from the same method to "-=" removes the earlier
                 // subscription, so swapping items never leaves two handlers on one event.
-                var mytiMouseDownEvent = new StatusBarMouseDownEventHandler(myTrayItem_MouseDown);
                 if (_myTrayItem != null)
-                    _myTrayItem.MouseDown -= mytiMouseDownEvent;
+                    _myTrayItem.MouseDown -= myTrayItem_MouseDown;
                 _myTrayItem = value;
                 if (_myTrayItem != null)
-                    _myTrayItem.MouseDown += mytiMouseDownEvent;
+                    _myTrayItem.MouseDown += myTrayItem_MouseDown;
             }
         }
         [CommandMethod("tray")]
